@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class chuizi : MonoBehaviour {
+
+
+	public GameMan man;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	void OnCollisionEnter2D(Collision2D coll){
+		if (coll.gameObject.layer == LayerMask.NameToLayer ("ground")) {
+			man.OnChuiziTouchGround ();
+		}
+	}
+	void OnCollisionStay2D(Collision2D coll){
+		if (coll.gameObject.layer == LayerMask.NameToLayer ("ground")) {
+		}
+	}
+	void OnCollisionExit2D(Collision2D coll){
+		if (coll.gameObject.layer == LayerMask.NameToLayer ("ground")) {
+			man.OnChuiziExithGround ();
+		}
+	}
+}
