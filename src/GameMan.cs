@@ -195,9 +195,9 @@ public class GameMan : MonoBehaviour {
 	}
 
 	void UpdateArm(){
-		float rot1 = 180 + FuncTools.Vector2ToAngle (handPos1.position - arm1.transform.position) - man.transform.localRotation.z ;
+		float rot1 = 180 + FuncTools.Vector2ToAngle (handPos1.position - arm1.transform.position) - man.transform.localRotation.eulerAngles.z ;
 		float rot11 = FuncTools.GetNormalAngles(  rot1 );
-		float mrot  = FuncTools.GetNormalAngles( 180 + FuncTools.Vector2ToAngle (handPos2.position - arm2.transform.position) - man.transform.localRotation.z );
+		float mrot  = FuncTools.GetNormalAngles( 180 + FuncTools.Vector2ToAngle (handPos2.position - arm2.transform.position) - man.transform.localRotation.eulerAngles.z );
 
 
 		uiTools.setLocalRotationZ (arm1, rot11 );

@@ -139,13 +139,13 @@ public class GamePlay : MonoBehaviour {
 		if (!inplay) {
 			return;
 		}
-		_sat = _autoSaveTime;
-		HandleAutoSave ();
 		if (pause) {
 
 		} else {
 			lastMarkTime = Constance.GetCurrentTime();
 		}
+		_sat = _autoSaveTime;
+		HandleAutoSave ();
 	}
 
 	private void OnApplicationQuit(){

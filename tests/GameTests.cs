@@ -148,6 +148,10 @@ public class GameTests {
 		scene.man.transform.localPosition = new Vector3 (7, 8, 0);
 		scene.Send ("OnApplicationPause", true);
 		Assert.Equal ("7,8", PlayerPrefs.GetString ("UserLastPoint", ""));
+		double played = CodePlayerPrefs.GetDouble ("UserLastTime", 0);
+		System.Threading.Thread.Sleep (1000);
+		scene.Send ("OnApplicationPause", false);
+		Assert.True (CodePlayerPrefs.GetDouble ("UserLastTime", 0) - played < 0.5);
 		scene.man.transform.localPosition = new Vector3 (9, 10, 0);
 		scene.Quit ();
 		Assert.Equal ("9,10", PlayerPrefs.GetString ("UserLastPoint", ""));
