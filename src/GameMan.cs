@@ -172,7 +172,7 @@ public class GameMan : MonoBehaviour {
 		}
 	}
 
-	public void OnChuiziExithGround(){
+	public void OnChuiziExitGround(){
 		chuiziGround = false;
 	}
 
@@ -190,7 +190,7 @@ public class GameMan : MonoBehaviour {
 		}
 	}
 
-	public void OnGuanziExithGround(){
+	public void OnGuanziExitGround(){
 		guanziGround = false;
 	}
 

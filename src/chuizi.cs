@@ -25,7 +25,7 @@ public class chuizi : MonoBehaviour {
 	}
 	void OnCollisionExit2D(Collision2D coll){
 		if (coll.gameObject.layer == LayerMask.NameToLayer ("ground")) {
-			man.OnChuiziExithGround ();
+			man.OnChuiziExitGround ();
 		}
 	}
 }

@@ -26,7 +26,7 @@ public class guanziman : MonoBehaviour {
 	}
 	void OnCollisionExit2D(Collision2D coll){
 		if (coll.gameObject.layer == LayerMask.NameToLayer ("ground")) {
-			man.OnGuanziExithGround ();
+			man.OnGuanziExitGround ();
 		}
 	}
 }
