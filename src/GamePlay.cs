@@ -239,13 +239,13 @@ public class GamePlay : MonoBehaviour {
 	public void OnEnterAnim(){
 		TweenY ty = TweenY.Add (gameObject, 0.3f, 0f);
 		ty.From ( (-Constance.getScreenHeight()) );
-		ty.Easing = UTweenEraseHelper.GetErasings (UTweenEaseType.QuadraticOut);
+		ty.Easing = UTweenEaseHelper.GetEasing (UTweenEaseType.QuadraticOut);
 
 	}
 
 	public void OnExitAnim(uiTools.Callback callback = null){
 		TweenY ty = TweenY.Add (gameObject, 0.3f, (-Constance.getScreenHeight()) );
-		ty.Easing = UTweenEraseHelper.GetErasings (UTweenEaseType.QuadraticOut);
+		ty.Easing = UTweenEaseHelper.GetEasing (UTweenEaseType.QuadraticOut);
 		ty.OnComplete += delegate() {
 			if (callback != null){
 				callback();

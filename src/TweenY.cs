@@ -2,9 +2,9 @@ using UnityEngine;
 
 public enum UTweenEaseType { QuadraticOut }
 
-public class UTweenEraseHelper {
+public class UTweenEaseHelper {
 
-	public static System.Func<float, float> GetErasings(UTweenEaseType type){
+	public static System.Func<float, float> GetEasing(UTweenEaseType type){
 		return delegate(float t) { return t * (2 - t); };
 	}
 }
