@@ -48,7 +48,7 @@ public class Logs
 
     public static void Info(params object[] msgs)
     {
-        if ((int)m_Level > (int)Level.Info)
+        if (m_Level > Level.Info)
         {
             return;
         }
@@ -77,7 +77,7 @@ public class Logs
 
     public static void Log(params object[] msgs)
     {
-        if ((int)m_Level > (int)Level.Log)
+        if (m_Level > Level.Log)
         {
             return;
         }
@@ -105,7 +105,7 @@ public class Logs
 
     public static void Warning(params object[] msgs)
     {
-        if ((int)m_Level > (int)Level.Warning)
+        if (m_Level > Level.Warning)
         {
             return;
         }
@@ -133,7 +133,7 @@ public class Logs
 
     public static void Error(params object[] msgs)
     {
-        if ((int)m_Level > (int)Level.Error)
+        if (m_Level > Level.Error)
         {
             return;
         }
