@@ -196,12 +196,12 @@ public class GameMan : MonoBehaviour {
 
 	void UpdateArm(){
 		float rot1 = 180 + FuncTools.Vector2ToAngle (handPos1.position - arm1.transform.position) - man.transform.localRotation.eulerAngles.z ;
-		float rot11 = FuncTools.GetNormalAngles(  rot1 );
-		float mrot  = FuncTools.GetNormalAngles( 180 + FuncTools.Vector2ToAngle (handPos2.position - arm2.transform.position) - man.transform.localRotation.eulerAngles.z );
+		float arm1Rot = FuncTools.GetNormalAngles(  rot1 );
+		float arm2Rot = FuncTools.GetNormalAngles( 180 + FuncTools.Vector2ToAngle (handPos2.position - arm2.transform.position) - man.transform.localRotation.eulerAngles.z );
 
 
-		uiTools.setLocalRotationZ (arm1, rot11 );
-		uiTools.setLocalRotationZ (arm2, mrot);
+		uiTools.setLocalRotationZ (arm1, arm1Rot);
+		uiTools.setLocalRotationZ (arm2, arm2Rot);
 
 
 		arm1.GetComponent<SpriteRenderer> ().size = new Vector2 ( 10 , Vector2.Distance (handPos1.position, arm1.transform.position));
